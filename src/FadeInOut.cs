@@ -1,10 +1,14 @@
 using UnityEngine;
 [System.Serializable]
-public class guifade : MonoBehaviour {
+public class FadeInOut : MonoBehaviour {
+    [System.NonSerialized]
+    public static bool changeLevelFade;
     public virtual void Awake()
     {
         // The texture covers the whole screen so the fade hides everything.
         guiTexture.pixelInset = new Rect(0, 0, Screen.width, Screen.height);
+        // The flag outlives the load it was raised for, so the new scene lowers it.
+        changeLevelFade = false;
     }
     public float fadeSpeed = 1.5f;
 
@@ -13,6 +17,12 @@ public class guifade : MonoBehaviour {
 	public virtual void Update () {
         if (sceneStarting)
             StartScene();
+        // Raised just before a level change: the texture comes back and darkens until the load.
+        else if (changeLevelFade)
+        {
+            guiTexture.enabled = true;
+            FadeToBlack();
+        }
 	}
 
     public virtual void FadeToClear()
