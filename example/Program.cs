@@ -45,6 +45,8 @@ public static class Program
         }
         else if (form == "hold 1")
         {
+            // Each hold is a new press, even right after another.
+            Engine.heldBefore.Remove("Fire1");
             Engine.held.Add("Fire1");
             Frames(numbers[1]);
             Engine.held.Remove("Fire1");

@@ -36,7 +36,8 @@ public class Changer : MonoBehaviour {
             scriptRef.Highlighted = true;
             Debug.Log(scriptRef.Highlighted);
             Menustart.start = true;
-            if (Input.GetButton("Fire1"))
+            // Only the frame Fire1 goes down: a tile gone, the gaze would reach the one behind it.
+            if (Input.GetButtonDown("Fire1"))
             {
                 scriptRef.Highlighted = false;
                 Debug.Log(scriptRef.Highlighted);
@@ -48,8 +49,6 @@ public class Changer : MonoBehaviour {
                 var tileRef = (Tile)currentcube.GetComponentInChildren(typeof(Tile));
                 if (tileRef == null)
                     return;
-                // GetButton is true every frame while held, so this can repeat. Tile ignores it
-                // once it is no longer idle.
                 tileRef.SelectTile();
                 selected = true;
                 Debug.Log(selected);

@@ -30,19 +30,23 @@ public class Changermenu : MonoBehaviour {
             Debug.Log((scriptRef != null));
 
             scriptRef.Highlighted = true;
+            // One coroutine when the gaze begins, and again after each test that finds Fire1 up.
+            if (!selected)
+                StartCoroutine(shoot());
             selected = true;
             Debug.Log(selected);
-            // Starts a new coroutine every frame the gaze holds, so several can be waiting at
-            // once.
-            StartCoroutine(shoot());
         }
-        
+        // Looking away deselects, so a waiting test clicks nothing.
+        else
+            selected = false;
+
     }
 
     public virtual IEnumerator shoot()
     {
         bool isSelected = true;
-        // The button is tested one second after the gaze began. Fire1 must still be held then.
+        // The button is tested one second after the gaze began, or after the last test. Fire1
+        // must still be held then.
         yield return new WaitForSeconds(1);
 
         if (Input.GetButton("Fire1") && (selected == isSelected))
@@ -57,5 +61,7 @@ public class Changermenu : MonoBehaviour {
             selected = false;
             Application.LoadLevel("level1");
         }
+        else
+            selected = false;
     }
 }

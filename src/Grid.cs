@@ -110,15 +110,16 @@ public class Grid : MonoBehaviour
     {
        state = "gameWon";
        Instantiate(Done);
+             GameObject objs = GameObject.Find("OVRPlayerController");
+            Instantiate(cubesgood, objs.transform.position, objs.transform.rotation);
             GameObject[] things;
             things = GameObject.FindGameObjectsWithTag("Highlightable");
             for (int i = 0; i < things.Length; i ++) {
              GameObject thing = (GameObject) things[i];
        GameObject thing2 = thing;
        iTween.FadeTo(thing2, iTween.Hash(new object[] {"alpha", 0}));
-             GameObject objs = GameObject.Find("OVRPlayerController");
-            Instantiate(cubesgood, objs.transform.position, objs.transform.rotation);
-             Destroy(thing);
+             // Once the one-second fade is over.
+             Destroy(thing, 1);
            
 }
 

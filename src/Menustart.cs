@@ -9,21 +9,19 @@ public class Menustart : MonoBehaviour {
     public static bool start;
 	// Update is called once per frame
 	public virtual void Update () {
-        // Starts a coroutine every frame. Most end at once when Fire1 is not down.
+        // Starts a coroutine every frame. All but the one of the frame Fire1 goes down end at once.
         StartCoroutine(Fire());
 	}
     public virtual IEnumerator Fire() {
         bool isSelected = true;
 
         // start is true only in frames where Changer sees a Highlightable.
-        if (Input.GetButton("Fire1") && (start == isSelected))
+        if (Input.GetButtonDown("Fire1") && (start == isSelected))
         {
 
             audio.Play();
             Debug.Log("FUCK");
             FadeInOut.changeLevelFade = true;
-            // While the button stays held, each frame starts another coroutine that also waits and
-            // loads level1.
             yield return new WaitForSeconds(2);
             Application.LoadLevel("level1");
             yield break;

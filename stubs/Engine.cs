@@ -14,7 +14,9 @@ namespace UnityEngine
         // The live objects in the order they were made.
         public static List<GameObject> objects = new List<GameObject>();
         public static HashSet<string> held = new HashSet<string>();
-        internal static List<Object> doomed = new List<Object>();
+        // The buttons held in the last frame, for GetButtonDown.
+        public static HashSet<string> heldBefore = new HashSet<string>();
+        internal static List<(Object obj, float at)> doomed = new List<(Object obj, float at)>();
         internal static int? next;
         static List<(MonoBehaviour owner, IEnumerator routine, float until)> waiting = new List<(MonoBehaviour owner, IEnumerator routine, float until)>();
 
@@ -67,9 +69,13 @@ namespace UnityEngine
             foreach (MonoBehaviour behaviour in behaviours)
                 if (behaviour.enabled)
                     Call(behaviour, "LateUpdate");
-            foreach (Object obj in doomed)
-                Kill(obj);
-            doomed.Clear();
+            foreach (var doom in doomed.ToArray())
+                if (Time.time >= doom.at - 0.0001f)
+                {
+                    doomed.Remove(doom);
+                    Kill(doom.obj);
+                }
+            heldBefore = new HashSet<string>(held);
             if (next != null)
                 Load(next.Value);
             Time.frameCount++;

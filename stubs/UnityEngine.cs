@@ -49,10 +49,10 @@ namespace UnityEngine
             return original as GameObject ?? ((Component) original).gameObject;
         }
 
-        // Takes effect at the end of the frame.
-        public static void Destroy(Object obj)
+        // Takes effect at the end of the frame, or of the first frame t seconds on.
+        public static void Destroy(Object obj, float t = 0)
         {
-            Engine.doomed.Add(obj);
+            Engine.doomed.Add((obj, Time.time + t));
         }
     }
 
@@ -442,6 +442,12 @@ namespace UnityEngine
         public static bool GetButton(string buttonName)
         {
             return Engine.held.Contains(buttonName);
+        }
+
+        // True in the first frame that the button is held.
+        public static bool GetButtonDown(string buttonName)
+        {
+            return Engine.held.Contains(buttonName) && !Engine.heldBefore.Contains(buttonName);
         }
     }
 

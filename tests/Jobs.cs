@@ -56,9 +56,8 @@ public class Jobs
 
     static void Uncover(Tile tile)
     {
-        // One frame: while Fire1 stays held, the gaze goes on to the tile behind a gone one.
         Look(tile);
-        Run("hold 0.02");
+        Run("hold 0.1");
     }
 
     static void Win()
@@ -150,10 +149,12 @@ public class Jobs
     [Fact]
     public void J7_NumberedTileTurnsIntoItsNumeral()
     {
-        Tile tile = Pick(candidate => !candidate.isMined && candidate.adjacentMines > 0);
+        // A tile in the middle column, so that the gaze reaches the one behind once it is gone.
+        Tile tile = Pick(candidate => !candidate.isMined && candidate.adjacentMines > 0 && candidate.ID % 4 == 1 && candidate.ID < 6);
         Vector3 place = tile.transform.position;
         Uncover(tile);
         Assert.False(tile);
+        Assert.True(Grid.tilesAll[tile.ID + 4]);
         Near(place, GameObject.Find(tile.adjacentMines + "(Clone)").transform.position);
         Assert.Equal(1, Grid.tilesUncovered);
     }
@@ -194,11 +195,14 @@ public class Jobs
         Win();
         Assert.Equal("gameWon", Grid.state);
         Assert.NotNull(GameObject.Find("Done(Clone)"));
-        Assert.Empty(GameObject.FindGameObjectsWithTag("Highlightable"));
-        Vector3 cube = GameObject.Find("Cube(Clone)").transform.position;
+        Vector3 cube = Assert.Single(Engine.objects.FindAll(o => o.name == "Cube(Clone)")).transform.position;
         Assert.Equal(1.5f, cube.x);
         Assert.Equal(-1f, cube.z);
-        Run("wait 8.1");
+        Run("wait 0.5");
+        Assert.InRange(((Renderer) GameObject.FindWithTag("Highlightable").GetComponent(typeof(Renderer))).material.color.a, 0.3f, 0.7f);
+        Run("wait 0.5");
+        Assert.Empty(GameObject.FindGameObjectsWithTag("Highlightable"));
+        Run("wait 7.1");
         Assert.Equal("level2", Scene);
     }
 
