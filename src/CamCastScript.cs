@@ -13,11 +13,10 @@ public class CamCastScript : MonoBehaviour {
             if (hit.collider.gameObject.tag == "Highlightable")
             {
                 Debug.Log("Object-Detected");
-                bool z;
                 // Every Highlightable object needs HighlightScript. Highlighted is cleared in
                 // LateUpdate, so it must be set again each frame of gaze.
                 var scriptRef = (HighlightScript) hit.collider.gameObject.GetComponent(typeof(HighlightScript));
-                z=scriptRef.Highlighted = true;
+                scriptRef.Highlighted = true;
             }
         }
     }

@@ -44,12 +44,11 @@ public class Changermenu : MonoBehaviour {
 
     public virtual IEnumerator shoot()
     {
-        bool isSelected = true;
         // The button is tested one second after the gaze began, or after the last test. Fire1
         // must still be held then.
         yield return new WaitForSeconds(1);
 
-        if (Input.GetButton("Fire1") && (selected == isSelected))
+        if (Input.GetButton("Fire1") && selected)
         {
             Debug.Log("CLICK");
             audio.Play();

@@ -83,7 +83,7 @@ public class Grid : MonoBehaviour
 	
 	public virtual void AssignMines()
 	{
-		tilesUnmined = (Array) tilesAll;
+		tilesUnmined = tilesAll;
 		
 		// Assumes numberOfMines <= numberOfTiles. Each pick leaves tilesUnmined, so no tile is
 		// drawn twice.
@@ -95,7 +95,7 @@ public class Grid : MonoBehaviour
 			tilesUnmined.Remove(target);
 			
 						
-			((Tile) target.GetComponent(typeof(Tile))).isMined = true;
+			target.isMined = true;
 			
 		} 
 
@@ -112,12 +112,10 @@ public class Grid : MonoBehaviour
        Instantiate(Done);
              GameObject objs = GameObject.Find("OVRPlayerController");
             Instantiate(cubesgood, objs.transform.position, objs.transform.rotation);
-            GameObject[] things;
-            things = GameObject.FindGameObjectsWithTag("Highlightable");
+            GameObject[] things = GameObject.FindGameObjectsWithTag("Highlightable");
             for (int i = 0; i < things.Length; i ++) {
-             GameObject thing = (GameObject) things[i];
-       GameObject thing2 = thing;
-       iTween.FadeTo(thing2, iTween.Hash(new object[] {"alpha", 0}));
+             GameObject thing = things[i];
+       iTween.FadeTo(thing, iTween.Hash(new object[] {"alpha", 0}));
              // Once the one-second fade is over.
              Destroy(thing, 1);
            

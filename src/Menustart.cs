@@ -13,10 +13,8 @@ public class Menustart : MonoBehaviour {
         StartCoroutine(Fire());
 	}
     public virtual IEnumerator Fire() {
-        bool isSelected = true;
-
         // start is true only in frames where Changer sees a Highlightable.
-        if (Input.GetButtonDown("Fire1") && (start == isSelected))
+        if (Input.GetButtonDown("Fire1") && start)
         {
 
             audio.Play();

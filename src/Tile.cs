@@ -51,34 +51,33 @@ public class Tile : MonoBehaviour {
 	// Use this for initialization
 	public virtual void Start () 
 	{
-		Tile parent = (Tile) this;
 		// bombb is static and shared, so every new tile clears it and a new round starts without
 		// the explosion flag.
 		bombb = false;
         // Up and down are ID ± tilesPerRow. These never wrap rows, so a range check is enough.
-        if (parent.inBounds(Grid.tilesAll, (ID + tilesPerRow)))
+        if (inBounds(Grid.tilesAll, (ID + tilesPerRow)))
             tileUpper = Grid.tilesAll[(ID + tilesPerRow)]; 
-	   if (parent.inBounds(Grid.tilesAll, (ID - tilesPerRow)))
+	   if (inBounds(Grid.tilesAll, (ID - tilesPerRow)))
 	        tileLower = Grid.tilesAll[(ID - tilesPerRow)];  
        // First-column tiles have no left. With 4 per row, ID 4 would otherwise take ID 3 from the
        // row below.
-       if ( parent.inBounds(Grid.tilesAll, (ID - 1))  && ID % tilesPerRow != 0 )
+       if ( inBounds(Grid.tilesAll, (ID - 1))  && ID % tilesPerRow != 0 )
 	        tileLeft = Grid.tilesAll[ID-1];      
        // Last-column tiles have no right. With 4 per row, ID 3 would otherwise take ID 4.
-       if (parent.inBounds(Grid.tilesAll, (ID + 1)) && (ID+1) % tilesPerRow != 0 )
+       if (inBounds(Grid.tilesAll, (ID + 1)) && (ID+1) % tilesPerRow != 0 )
 	        tileRight = Grid.tilesAll[ID+1];
 
 	   // Diagonals combine the vertical range check with the column check for their side.
-	   if (parent.inBounds(Grid.tilesAll, (ID + tilesPerRow + 1))  && (ID+1) % tilesPerRow != 0 )
+	   if (inBounds(Grid.tilesAll, (ID + tilesPerRow + 1))  && (ID+1) % tilesPerRow != 0 )
 		   tileUpperRight = Grid.tilesAll[ID + tilesPerRow + 1];
 	   
-	   if (parent.inBounds(Grid.tilesAll, (ID + tilesPerRow - 1))  && ID % tilesPerRow != 0 )
+	   if (inBounds(Grid.tilesAll, (ID + tilesPerRow - 1))  && ID % tilesPerRow != 0 )
 		   tileUpperLeft = Grid.tilesAll[ID + tilesPerRow - 1];
 	   
-	   if (parent.inBounds(Grid.tilesAll, (ID - tilesPerRow + 1)) && (ID+1) % tilesPerRow != 0 )
+	   if (inBounds(Grid.tilesAll, (ID - tilesPerRow + 1)) && (ID+1) % tilesPerRow != 0 )
 		   tileLowerRight = Grid.tilesAll[ID - tilesPerRow  + 1];
 	   
-	   if (parent.inBounds(Grid.tilesAll, (ID - tilesPerRow - 1)) && ID % tilesPerRow != 0 )
+	   if (inBounds(Grid.tilesAll, (ID - tilesPerRow - 1)) && ID % tilesPerRow != 0 )
 		   tileLowerLeft = Grid.tilesAll[ID - tilesPerRow - 1];
 	
 	
@@ -127,16 +126,7 @@ public class Tile : MonoBehaviour {
 	/// </summary>
 	private bool inBounds(Array inputArray, int targetID )     
      {     
-		 bool status;
-         if  (  (targetID >= 0 ) && (targetID < inputArray.length) )
-         {     
-             status = true;  
-         }     
-         else     
-         {     
-             status = false;  
-         }     
-         return status;     
+         return (targetID >= 0 ) && (targetID < inputArray.length);
      }
 	
 	public virtual void CountMines()
@@ -145,16 +135,9 @@ public class Tile : MonoBehaviour {
 		// and count how many have been mined
 		
 		adjacentMines = 0;
-		Tile adjacentTile;
-		{
-			System.Collections.IEnumerator iterator = UnityRuntimeServices.GetEnumerator(adjacentTiles);
-			while (iterator.MoveNext())
-			{
-				adjacentTile = (Tile) iterator.Current;
-				if (adjacentTile.isMined)
-					adjacentMines++;
-			}
-		}
+		foreach (Tile adjacentTile in adjacentTiles)
+			if (adjacentTile.isMined)
+				adjacentMines++;
 	}
 	
 	public virtual void destroy()
@@ -287,7 +270,6 @@ public class Tile : MonoBehaviour {
        
 				Grid.tilesUncovered = Grid.tilesUncovered + 1;
 		
-				Shader tileui = Shader.Find("Transparent/VertexLit");
 			   audio.PlayOneShot(BlankAudio);
              // iTween calls "destroy" by name when the fade ends, so renaming that method leaves
              // faded tiles in place.

@@ -7,7 +7,7 @@ public class cubez : MonoBehaviour {
 	public virtual void Start () {
 		// Spawns one copy of cube at this object's position and rotation on start. Nothing happens
 		// per frame.
-		GameObject explode = (GameObject) Instantiate(cube,transform.position,transform.rotation) ;
+		Instantiate(cube,transform.position,transform.rotation) ;
 
 		
 	}

@@ -1,5 +1,4 @@
-// A small working stand-in for UnityScript's runtime: the members of Array and UnityRuntimeServices
-// that Grid and Tile call.
+// A small working stand-in for UnityScript's runtime: the members of Array that Grid and Tile call.
 using System.Collections;
 
 namespace UnityScript.Lang
@@ -25,14 +24,6 @@ namespace UnityScript.Lang
         public static implicit operator Array(object[] items)
         {
             return new Array(items);
-        }
-    }
-
-    public static class UnityRuntimeServices
-    {
-        public static IEnumerator GetEnumerator(object collection)
-        {
-            return ((IEnumerable) collection).GetEnumerator();
         }
     }
 }
