@@ -41,9 +41,9 @@ public class Grid : MonoBehaviour
 	// Update is called once per frame
     public virtual void Update()
     {
-        // Win when every safe tile is uncovered: with 10 tiles and 3 mines that is 7. bombb stays
-        // true after an explosion, so a lost round cannot also win.
-        if ((state == "inGame") && (!Tile.bombb) && (tilesUncovered == (numberOfTiles - numberOfMines)))
+        // Win when every safe tile is uncovered: with 10 tiles and 3 mines that is 7.
+        // bombExploded stays true after an explosion, so a lost round cannot also win.
+        if ((state == "inGame") && (!Tile.bombExploded) && (tilesUncovered == (numberOfTiles - numberOfMines)))
             FinishGame();
         
 
@@ -110,8 +110,8 @@ public class Grid : MonoBehaviour
     {
        state = "gameWon";
        Instantiate(Done);
-             GameObject objs = GameObject.Find("OVRPlayerController");
-            Instantiate(cubesgood, objs.transform.position, objs.transform.rotation);
+             GameObject player = GameObject.Find("OVRPlayerController");
+            Instantiate(cubesgood, player.transform.position, player.transform.rotation);
             GameObject[] things = GameObject.FindGameObjectsWithTag("Highlightable");
             for (int i = 0; i < things.Length; i ++) {
              GameObject thing = things[i];

@@ -46,14 +46,14 @@ public class Tile : MonoBehaviour {
 	
 	public string state="idle";
     [System.NonSerialized]
-    public static bool bombb;
+    public static bool bombExploded;
 	public AudioClip BlankAudio;
 	// Use this for initialization
 	public virtual void Start () 
 	{
-		// bombb is static and shared, so every new tile clears it and a new round starts without
-		// the explosion flag.
-		bombb = false;
+		// bombExploded is static and shared, so every new tile clears it and a new round starts
+		// without the explosion flag.
+		bombExploded = false;
         // Up and down are ID ± tilesPerRow. These never wrap rows, so a range check is enough.
         if (inBounds(Grid.tilesAll, (ID + tilesPerRow)))
             tileUpper = Grid.tilesAll[(ID + tilesPerRow)]; 
@@ -161,18 +161,18 @@ public class Tile : MonoBehaviour {
 	
 			if(isMined)
 			{
-				bombb = true;
+				bombExploded = true;
 				
 			Object.Instantiate(Bomb, transform.position, transform.rotation);
 
-            GameObject explodeSphere = GameObject.Find("OVRPlayerController");
-            Object.Instantiate(this.cubes, explodeSphere.transform.position, explodeSphere.transform.rotation);
+            GameObject player = GameObject.Find("OVRPlayerController");
+            Object.Instantiate(this.cubes, player.transform.position, player.transform.rotation);
 				
 				Object.Destroy(gameObject);
 				// 10 matches none of the number branches below, so the mined tile spawns no
 				// numeral.
 				adjacentMines = 10;
-				// Counted like any tile, but Grid's win check is blocked while bombb is true.
+				// Counted like any tile, but Grid's win check is blocked while bombExploded is true.
 				Grid.tilesUncovered = Grid.tilesUncovered + 1;
 
 				End();
