@@ -1,5 +1,5 @@
-// One short test a job of shared/jobs.md, driven through the start's scenes and commands, then the
-// rules that the jobs rest on. The engine's state is static, so the tests run one at a time.
+// One short test a job, driven through the start's scenes and commands, then the rules that the
+// jobs rest on. The engine's state is static, so the tests run one at a time.
 using System;
 using System.IO;
 using UnityEngine;
@@ -73,7 +73,7 @@ public class Jobs
     }
 
     [Fact]
-    public void J1_IntroLoadsTheMenuAfterTwoSeconds()
+    public void IntroLoadsTheMenuAfterTwoSeconds()
     {
         Run("wait 1.9");
         Assert.Equal("intro", Scene);
@@ -82,7 +82,7 @@ public class Jobs
     }
 
     [Fact]
-    public void J2_MenuGazeWithFire1StillHeldAfterASecondClicksThenLoadsLevel1()
+    public void MenuGazeWithFire1StillHeldAfterASecondClicksThenLoadsLevel1()
     {
         Run("wait 2.1", "look 0 1 5", "hold 0.5", "look 0 1 -5", "wait 2");
         Assert.Equal("newmenu", Scene);
@@ -95,7 +95,7 @@ public class Jobs
     }
 
     [Fact]
-    public void J3_EndMenuFire1OnTheItemLoadsLevel1TwoSecondsLater()
+    public void EndMenuFire1OnTheItemLoadsLevel1TwoSecondsLater()
     {
         Load("end");
         Changer.selected = false;
@@ -110,7 +110,7 @@ public class Jobs
     }
 
     [Fact]
-    public void J4_OnlyTheGazedItemIsHighlighted()
+    public void OnlyTheGazedItemIsHighlighted()
     {
         Tile gazed = Pick(tile => true);
         Look(gazed);
@@ -120,7 +120,7 @@ public class Jobs
     }
 
     [Fact]
-    public void J5_BoardHasTenTilesInRowsOfFourAndThreeDistinctMines()
+    public void BoardHasTenTilesInRowsOfFourAndThreeDistinctMines()
     {
         Pick(tile => true);
         Assert.Equal(10, Grid.tilesAll.Length);
@@ -131,7 +131,7 @@ public class Jobs
 
     // Corners, edges, the inside and the partial last row: the neighbours are the tiles that touch.
     [Fact]
-    public void J6_NeighboursAreTheTouchingTilesAndCountTheirMines()
+    public void NeighboursAreTheTouchingTilesAndCountTheirMines()
     {
         Pick(tile => true);
         foreach (Tile tile in Grid.tilesAll)
@@ -147,7 +147,7 @@ public class Jobs
     }
 
     [Fact]
-    public void J7_NumberedTileTurnsIntoItsNumeral()
+    public void NumberedTileTurnsIntoItsNumeral()
     {
         // A tile in the middle column, so that the gaze reaches the one behind once it is gone.
         Tile tile = Pick(candidate => !candidate.isMined && candidate.adjacentMines > 0 && candidate.ID % 4 == 1 && candidate.ID < 6);
@@ -160,7 +160,7 @@ public class Jobs
     }
 
     [Fact]
-    public void J8_BlankTileFadesOutOverASecondThenGoes()
+    public void BlankTileFadesOutOverASecondThenGoes()
     {
         Tile tile = Pick(candidate => !candidate.isMined && candidate.adjacentMines == 0);
         Uncover(tile);
@@ -173,7 +173,7 @@ public class Jobs
     }
 
     [Fact]
-    public void J9_MineExplodesAndTheRoundGoesBackToTheMenu()
+    public void MineExplodesAndTheRoundGoesBackToTheMenu()
     {
         Tile mine = Pick(tile => tile.isMined);
         Vector3 place = mine.transform.position;
@@ -189,7 +189,7 @@ public class Jobs
     }
 
     [Fact]
-    public void J10_WonRoundClearsTheBoardAndGoesOnToTheNextLevel()
+    public void WonRoundClearsTheBoardAndGoesOnToTheNextLevel()
     {
         Pick(tile => true);
         Win();
@@ -207,7 +207,7 @@ public class Jobs
     }
 
     [Fact]
-    public void J10_WonLevel4GoesToTheEnd()
+    public void WonLevel4GoesToTheEnd()
     {
         Pick(tile => true, "level4");
         Win();
@@ -216,7 +216,7 @@ public class Jobs
     }
 
     [Fact]
-    public void J10_NoWinOnceAMineHasGoneOff()
+    public void NoWinOnceAMineHasGoneOff()
     {
         Uncover(Pick(tile => tile.isMined));
         Run("wait 1");
@@ -226,7 +226,7 @@ public class Jobs
     }
 
     [Fact]
-    public void J11_ScenesFadeInAndToBlackWhileTheLevelChanges()
+    public void ScenesFadeInAndToBlackWhileTheLevelChanges()
     {
         Run("wait 2.05");
         GUITexture fade = (GUITexture) GameObject.Find("Fade").GetComponent(typeof(GUITexture));
@@ -244,7 +244,7 @@ public class Jobs
     }
 
     [Fact]
-    public void J12_ParticlesStopAtStartAndPlayWhileEmissionIsOn()
+    public void ParticlesStopAtStartAndPlayWhileEmissionIsOn()
     {
         Particles.enableEmission = true;
         Load("level1");
@@ -258,7 +258,7 @@ public class Jobs
     }
 
     [Fact]
-    public void J13_CubesMapsTheAtlasOnlyOnABuiltInCube()
+    public void CubesMapsTheAtlasOnlyOnABuiltInCube()
     {
         Load("level1");
         GameObject cube = (GameObject) UnityEngine.Object.Instantiate(Board().cubesgood);
@@ -275,7 +275,7 @@ public class Jobs
     }
 
     [Fact]
-    public void J14_CubezSpawnsOneCubeAtItsPlace()
+    public void CubezSpawnsOneCubeAtItsPlace()
     {
         Load("level1");
         UnityEngine.Object.Instantiate(Grid.tilesAll[0].cubes, new Vector3(5, 0, 5), Quaternion.identity);
@@ -284,7 +284,7 @@ public class Jobs
     }
 
     [Fact]
-    public void J15_AttackFliesAtTheCameraAndStopsOnIt()
+    public void AttackFliesAtTheCameraAndStopsOnIt()
     {
         Load("level1");
         Transform cube = ((GameObject) UnityEngine.Object.Instantiate(Board().cubesgood, new Vector3(1.5f, 0, -1), Quaternion.identity)).transform;
@@ -295,7 +295,7 @@ public class Jobs
     }
 
     [Fact]
-    public void J16_LookatFacesTheEgg()
+    public void LookatFacesTheEgg()
     {
         Load("level1");
         GameObject.FindWithTag("egg").transform.position = new Vector3(-2, 5, 5);
@@ -304,7 +304,7 @@ public class Jobs
     }
 
     [Fact]
-    public void J17_ParentFollowsTheHead()
+    public void ParentFollowsTheHead()
     {
         Load("level1");
         Transform done = ((GameObject) UnityEngine.Object.Instantiate(Board().Done)).transform;
@@ -314,7 +314,7 @@ public class Jobs
     }
 
     [Fact]
-    public void J18_UncoverTileExternalOnlyChangesTheState()
+    public void UncoverTileExternalOnlyChangesTheState()
     {
         Tile tile = Pick(candidate => true);
         int objects = Engine.objects.Count;
