@@ -60,7 +60,7 @@ namespace UnityEngine
                 if (behaviour.enabled)
                     Call(behaviour, "Update");
             foreach (var wait in waiting.ToArray())
-                if (!wait.owner || Time.time >= wait.until - 0.0001f)
+                if (!wait.owner || Due(wait.until))
                 {
                     waiting.Remove(wait);
                     if (wait.owner)
@@ -70,15 +70,22 @@ namespace UnityEngine
                 if (behaviour.enabled)
                     Call(behaviour, "LateUpdate");
             foreach (var doom in doomed.ToArray())
-                if (Time.time >= doom.at - 0.0001f)
+                if (Due(doom.at))
                 {
                     doomed.Remove(doom);
                     Kill(doom.obj);
                 }
-            heldBefore = new HashSet<string>(held);
+            heldBefore.Clear();
+            heldBefore.UnionWith(held);
             if (next != null)
                 Load(next.Value);
             Time.frameCount++;
+        }
+
+        // Whether game time has reached a moment, within a float's rounding.
+        static bool Due(float at)
+        {
+            return Time.time >= at - 0.0001f;
         }
 
         // Runs the routine up to its next yield; a WaitForSeconds holds it that long, anything
